@@ -1758,6 +1758,11 @@ namespace SOLNOTEC.SDK.HolidayWorkday
         }
 
         /// <summary>
+        /// Keeps the national core: optional entries are not part of it.
+        /// </summary>
+        static bool droppedInSpain(Holiday holiday) => holiday.Optional;
+
+        /// <summary>
         /// Includes Easter Sunday and the Thursday 60 days after it, plus the Tuesday 47 days
         /// before Easter Sunday as an optional entry.
         /// </summary>
@@ -2275,6 +2280,13 @@ namespace SOLNOTEC.SDK.HolidayWorkday
                 holiday.Name = name;
             }
         }
+
+        /// <summary>
+        /// The federal entries observed on Friday or Monday, which these states move to Monday only.
+        /// </summary>
+        static bool shiftedWithPatriotsDay(Holiday holiday) => holiday.Shift == HolidayShift.FridayMonday;
+
+        static bool shiftedInPuertoRico(Holiday holiday) => holiday.Shift == HolidayShift.FridayMonday;
 
         /// <summary>
         /// Kept date for 24 December, chosen around federal Christmas under FridayMonday. Friday 24

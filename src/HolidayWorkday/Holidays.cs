@@ -9,6 +9,18 @@ namespace SOLNOTEC.SDK.HolidayWorkday
 	using System.Collections.Generic;
 
 
+	/// <summary>
+	/// How a holiday that falls on a weekend is observed.
+	/// </summary>
+	public enum HolidayShift
+	{
+		None,
+		NextFree,
+		SundayMonday,
+		FridayMonday,
+		SundayNextFree
+	}
+
 	public class Holiday
 	{
 		public string Id;
