@@ -63,15 +63,14 @@ namespace HolidayWorkday.Tests
         [Fact]
         public void TimerCallsOnceUnlessDisposed()
         {
-            int calls = 0;
-            int cancelledCalls = 0;
-            using (new SOLNOTECTimer(() => Interlocked.Increment(ref calls), 10, false, false))
+            var calls = new BlockingCollection<string>();
+            using (new SOLNOTECTimer(() => calls.Add("pending"), 10, false, false))
             {
-                new SOLNOTECTimer(() => Interlocked.Increment(ref cancelledCalls), 200, false, false).Dispose();
-                Thread.Sleep(500);
+                new SOLNOTECTimer(() => calls.Add("disposed"), 10, false, false).Dispose();
+                Assert.True(calls.TryTake(out string call, 5000));
+                Assert.Equal("pending", call);
+                Assert.False(calls.TryTake(out _, 300));
             }
-            Assert.Equal(1, calls);
-            Assert.Equal(0, cancelledCalls);
         }
     }
 }

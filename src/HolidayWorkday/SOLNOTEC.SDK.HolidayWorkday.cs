@@ -204,9 +204,9 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             this.beginExtension(true, true);
             uiScreen.establishAttributes();
 
-            // The calendar choices come from every known calendar ID, and the default is "United
+            // The calendar choices come from every known calendar name, and the default is "United
             // States".
-            nd.addList(ND_CALENDAR, "Holiday Calendar", "Calendar Selection", "United States", Holidays.Calendars.Select(calendar => calendar.Id).ToArray(), false);
+            nd.addList(ND_CALENDAR, "Holiday Calendar", "Calendar Selection", "United States", Holidays.Calendars.Select(calendar => calendar.Name).ToArray(), false);
             // Columbus Day is on by default and observed fixed dates are off; both values are
             // passed to the holiday generator for every year.
             nd.addBoolean(ND_INCLUDE_COLUMBUS, "Columbus Day", "Optional Federal Holidays", true, false, false);
@@ -252,6 +252,8 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             establishPropertiesMain();
             uiEnable.establishProperties();
             uiList.establishProperties();
+            establishProperty(PROP_CURRENT_HOLIDAY, "Current holiday", string.Empty);
+            establishProperty(PROP_STATE_SUMMARY, "State summary", string.Empty);
             // Three status flags, each set in AdvanceCurrentState and forced false there while
             // unlicensed.
             SetBooleanProperty(PROP_HAS_HOLIDAY, "Today has a holiday");
@@ -628,7 +630,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
 
             List<HolidayDay> holidays = selectedCalendar == null
                 ? new List<HolidayDay>()
-                : Holidays.forYear(selectedCalendar, year, includeColumbusDay, observedFixedDates);
+                : Holidays.forYear(selectedCalendar, year, observedFixedDates, includeColumbusDay);
 
             holidays = holidays.Where(IsHolidayIncluded).ToList();
             foreach (CustomHoliday custom in customHolidays.Where(custom => custom.Year == 0 || custom.Year == year)) {
