@@ -1,7 +1,8 @@
 /*
  * Example host: does the host's part for the workday driver and no more. It creates the driver on
  * the stand-in host, applies the settings given as name=value pairs, toggles the enable switch
- * when "toggle" is given, and prints what the driver defined and published.
+ * when "toggle" is given, and prints what the driver defined and published. Last, it sets two
+ * modes on an interlocking button list that the driver owns.
  *
  *   dotnet run --project examples -- Calendar="Canada - s169746" ResetHour="6 AM" toggle
  */
@@ -12,6 +13,8 @@ using System.Threading;
 using Crestron.DeviceDrivers.EntityModel.Data;
 using Crestron.DeviceDrivers.SDK;
 using Crestron.DeviceDrivers.SDK.EntityModel;
+using SOLNOTEC.BaseClass;
+using SOLNOTEC.SDK.Device;
 using SOLNOTEC.SDK.Extension;
 using SOLNOTEC.SDK.HolidayWorkday;
 
@@ -55,4 +58,10 @@ foreach (string line in ((string)resources.Properties[CPLLCSDKExtensionUITextLis
     Console.WriteLine("  " + line);
 Console.WriteLine("Events: " + string.Join(", ", resources.Events.Keys.OrderBy(id => id)));
 Console.WriteLine("Triggered: " + string.Join(", ", resources.TriggeredEvents));
+
+// A device's interlocking button list, owned by the driver: one mode is active at a time.
+var modes = new CPLLCSDKDeviceListInterlock(driver, new SOLNOTECListButtonsDevice { Name = "Workday Modes" }, "Mode") { onConsole = Console.WriteLine };
+modes.setMode("Auto");
+modes.setMode("Eco");
+Console.WriteLine("Interlock current: " + modes.Current);
 driver.Dispose();

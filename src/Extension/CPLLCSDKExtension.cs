@@ -17,7 +17,7 @@ using SOLNOTEC.SDK.Host;
 
 namespace SOLNOTEC.SDK.Extension
 {
-    public abstract class CPLLCSDKExtension : IDisposable
+    public abstract class CPLLCSDKExtension : ICPLLCOwner, IDisposable
     {
         public const string CONFIGURATION_SPLASH_SCREEN = "SplashScreen";
         public const string CONFIGURATION_SETTINGS = "Settings";
@@ -37,7 +37,7 @@ namespace SOLNOTEC.SDK.Extension
         readonly List<string> steps = new List<string>();
 
         public readonly SOLNOTECBaseDevice Device;
-        public readonly CPLLCSDKDeviceSettings Settings;
+        public CPLLCSDKDeviceSettings Settings { get; }
         protected internal readonly CPLLCSDKNodeData nd;
         /// <summary>
         /// Published properties by name; each value is a SOLNOTECProperty.

@@ -1,0 +1,42 @@
+/*
+ * Base of a device's button list: it keeps the device, its owner and the owner's settings, and
+ * takes its list from newList, which a derived list overrides.
+ */
+namespace SOLNOTEC.SDK.Device
+{
+    using System;
+    using BaseClass;
+    using Extension;
+    using Host;
+
+    public abstract class CPLLCSDKDeviceButtonList
+    {
+        public Action<string> onConsole;
+        /// <summary>
+        /// The device.
+        /// </summary>
+        protected readonly SOLNOTECListButtonsDevice Value1;
+        /// <summary>
+        /// The owner's settings.
+        /// </summary>
+        protected readonly CPLLCSDKDeviceSettings Value2;
+        /// <summary>
+        /// The owner, handed on to the list.
+        /// </summary>
+        protected readonly ICPLLCOwner Value8;
+        protected readonly CPLLCSDKExtensionUIButtonList _list;
+
+        protected CPLLCSDKDeviceButtonList(ICPLLCOwner owner, SOLNOTECListButtonsDevice device, string item, int number)
+        {
+            Value1 = device;
+            Value2 = owner.Settings;
+            Value8 = owner;
+            _list = newList(item, number);
+        }
+
+        protected virtual CPLLCSDKExtensionUIButtonList newList(string item, int number)
+        {
+            return new CPLLCSDKExtensionUIButtonList(Value8, Value2.coverType, 100, item, number);
+        }
+    }
+}
