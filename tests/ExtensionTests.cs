@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -177,6 +178,19 @@ namespace HolidayWorkday.Tests
             {
                 restarted.Apply();
                 Assert.Equal(iso(today), restarted.Saved);
+            }
+
+            // The count traced for today's events: a holiday adds the new-year event only on 1/1.
+            string ownToday = string.Join(",", Holidays.forYear(Holidays.find("United States"), today.Year, false, false).Where(d => d.Date == today).Select(d => d.Name));
+            var counted = new DriverImplementationResources();
+            counted.ConfigurationController.SavedValues["LastAdvancedDate"] = iso(today.AddDays(-1));
+            var trace = new ConcurrentQueue<string>();
+            using (var host = new Host(counted))
+            {
+                host.Driver.onConsole = trace.Enqueue;
+                host.Apply(("ExcludedHolidays", ownToday), ("ObservedFixedDates", false), ("IncludeColumbusDay", false),
+                    ("WorkdaySaturday", true), ("WorkdaySunday", true), ("CustomHoliday1", "Mine|" + day(today)));
+                Assert.Contains(trace, l => l.Contains("SchedulePostResetAdvance") && l.EndsWith($" with {(today.DayOfYear == 1 ? 3 : 2)} events."));
             }
         }
 

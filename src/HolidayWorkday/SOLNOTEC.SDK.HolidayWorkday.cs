@@ -764,7 +764,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                         resetExpired = true;
 
                         List<string> eventIds = new List<string>();
-                        if (hasHoliday) {
+                        if (effectiveDate.Month == 1 && effectiveDate.Day == 1) {
                             eventIds.Add(EVT_NEW_HOLIDAY_YEAR);
                         }
                         eventIds.AddRange(todayHolidays.Where(holiday => !string.IsNullOrEmpty(holiday.Id)).Select(GetHolidayEventId));
