@@ -847,11 +847,11 @@ namespace SOLNOTEC.SDK.HolidayWorkday
             // m is 0 or 1. When it is 1, the date is pulled back a week in the few cases where h
             // and l together would push Easter too late.
             int m = (a + 11 * h + 22 * l) / 451;
-            int weird = h + l - (7 * m) + 114;
-            // weird holds month and day together: weird / 31 is the month (3 or 4), and weird % 31
-            // + 1 is the day. For 2024: a = 10, b = 20, c = 24, h = 4, l = 5, m = 0, so weird =
-            // 123, month 3 and day 123 % 31 + 1 = 31, giving 31 March 2024.
-            return new DateTime(year, weird / 31, (weird % 31) + 1);
+            int monthAndDay = h + l - (7 * m) + 114;
+            // monthAndDay holds month and day together: monthAndDay / 31 is the month (3 or 4),
+            // and monthAndDay % 31 + 1 is the day. For 2024: a = 10, b = 20, c = 24, h = 4, l = 5,
+            // m = 0, so monthAndDay = 123, month 3 and day 123 % 31 + 1 = 31, giving 31 March 2024.
+            return new DateTime(year, monthAndDay / 31, (monthAndDay % 31) + 1);
         }
         /// <summary>
         /// Easter by the Julian calendar. d counts days from 21 March to the full moon, and e the
