@@ -15,28 +15,28 @@ namespace SOLNOTEC.SDK.Device
         /// <summary>
         /// The device.
         /// </summary>
-        protected readonly SOLNOTECListButtonsDevice Value1;
+        protected readonly SOLNOTECListButtonsDevice _device;
         /// <summary>
         /// The owner's settings.
         /// </summary>
-        protected readonly CPLLCSDKDeviceSettings Value2;
+        protected readonly CPLLCSDKDeviceSettings _settings;
         /// <summary>
         /// The owner, handed on to the list.
         /// </summary>
-        protected readonly ICPLLCOwner Value8;
+        protected readonly ICPLLCOwner _owner;
         protected readonly CPLLCSDKExtensionUIButtonList _list;
 
         protected CPLLCSDKDeviceButtonList(ICPLLCOwner owner, SOLNOTECListButtonsDevice device, string item, int number)
         {
-            Value1 = device;
-            Value2 = owner.Settings;
-            Value8 = owner;
+            _device = device;
+            _settings = owner.Settings;
+            _owner = owner;
             _list = newList(item, number);
         }
 
         protected virtual CPLLCSDKExtensionUIButtonList newList(string item, int number)
         {
-            return new CPLLCSDKExtensionUIButtonList(Value8, Value2.coverType, 100, item, number);
+            return new CPLLCSDKExtensionUIButtonList(_owner, _settings.coverType, 100, item, number);
         }
     }
 }

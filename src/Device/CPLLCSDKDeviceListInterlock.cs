@@ -25,9 +25,9 @@ namespace SOLNOTEC.SDK.Device
         protected override CPLLCSDKExtensionUIButtonList newList(string item, int number)
         {
             // Logging runs only when an onConsole handler is attached.
-            onConsole?.Invoke(string.Format(Light.en(-1603252856), Value1.Name, item, number));
+            onConsole?.Invoke(string.Format(Light.en(-1603252856), _device.Name, item, number));
             // Returning the interlock type lets the casts in Current and setMode succeed.
-            return new CPLLCSDKExtensionUIListInterlock(Value8, Value2.coverType, 100, item, number);
+            return new CPLLCSDKExtensionUIListInterlock(_owner, _settings.coverType, 100, item, number);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace SOLNOTEC.SDK.Device
         public void setMode(string mode)
         {
             // The mode is logged before it is applied.
-            onConsole?.Invoke( Light.en(-1603252813) + Value1.Name + Light.en(-1603215552) + mode);
+            onConsole?.Invoke( Light.en(-1603252813) + _device.Name + Light.en(-1603215552) + mode);
             (_list as CPLLCSDKExtensionUIListInterlock)?.setMode(mode);
         }
     }
