@@ -308,7 +308,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                 return;
             }
 
-            SOLNOTECProperty<bool> property = (SOLNOTECProperty<bool>)(object)Properties[name];
+            SOLNOTECProperty<bool> property = (SOLNOTECProperty<bool>)Properties[name];
             if (property.Value != value) {
                 property.Value = value;
             }
@@ -903,12 +903,12 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             holidayLabel = GetCurrentLabel(effectiveDate, holidays);
 
             using (IDisposable update = PropertyChangeTracker.StartBatchedUpdate(false)) {
-                ((SOLNOTECProperty<string>)(object)Properties[PROP_SENSOR_BACKGROUND]).Value = "SOLNOTEC-Medium-Gray";
-                ((SOLNOTECProperty<string>)(object)Properties[PROP_SENSOR_TITLE]).Value = string.Empty;
-                ((SOLNOTECProperty<string>)(object)Properties[PROP_SENSOR_SUBTITLE]).Value = GetCurrentLabel(effectiveDate);
-                ((SOLNOTECProperty<string>)(object)Properties[PROP_CURRENT_HOLIDAY]).Value = holidayLabel;
-                ((SOLNOTECProperty<string>)(object)Properties[PROP_STATE_SUMMARY]).Value = holidayLabel;
-                ((SOLNOTECProperty<bool>)(object)Properties[PROP_SENSOR_UPDATE]).Value = true;
+                ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_BACKGROUND]).Value = "SOLNOTEC-Medium-Gray";
+                ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_TITLE]).Value = string.Empty;
+                ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_SUBTITLE]).Value = GetCurrentLabel(effectiveDate);
+                ((SOLNOTECProperty<string>)Properties[PROP_CURRENT_HOLIDAY]).Value = holidayLabel;
+                ((SOLNOTECProperty<string>)Properties[PROP_STATE_SUMMARY]).Value = holidayLabel;
+                ((SOLNOTECProperty<bool>)Properties[PROP_SENSOR_UPDATE]).Value = true;
             }
         }
 
@@ -949,11 +949,11 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             isEnabled = state;
 
             using (PropertyChangeTracker.StartBatchedUpdate(false)) {
-                ((SOLNOTECProperty<string>)(object)Properties[PROP_UI_CONTENT]).Value = state ? GetUiEnabled() : GetUiDisabled();
+                ((SOLNOTECProperty<string>)Properties[PROP_UI_CONTENT]).Value = state ? GetUiEnabled() : GetUiDisabled();
                 if (!state) {
-                    ((SOLNOTECProperty<string>)(object)Properties[PROP_SENSOR_TITLE]).Value = " N/A";
-                    ((SOLNOTECProperty<string>)(object)Properties[PROP_CURRENT_HOLIDAY]).Value = "N/A";
-                    ((SOLNOTECProperty<string>)(object)Properties[PROP_STATE_SUMMARY]).Value = "N/A";
+                    ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_TITLE]).Value = " N/A";
+                    ((SOLNOTECProperty<string>)Properties[PROP_CURRENT_HOLIDAY]).Value = "N/A";
+                    ((SOLNOTECProperty<string>)Properties[PROP_STATE_SUMMARY]).Value = "N/A";
                 }
             }
 
@@ -1018,7 +1018,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
         /// <param name="tile">true to only show the tile on the disabled version of the device screen</param>
         public override void disableUIDefinition(string message = "", bool click = false, bool tile = true) {
             onConsole?.Invoke($"{SDKNAME}: calling disableUIDefinition with message: {message}");
-            ((SOLNOTECProperty<string>)(object)Properties[PROP_UI_CONTENT]).Value = GetUiDisabled();
+            ((SOLNOTECProperty<string>)Properties[PROP_UI_CONTENT]).Value = GetUiDisabled();
         }
 
         /// <summary>
