@@ -793,7 +793,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                 }
 
                 bool enabled = isLicensed;
-                using (IDisposable update = PropertyChangeTracker.StartBatchedUpdate(false)) {
+                using (PropertyChangeTracker.StartBatchedUpdate(false)) {
                     UpdateBooleanProperty(PROP_HAS_HOLIDAY, enabled && hasHoliday);
                     // A holiday that falls on a configured workday clears the workday flag but
                     // leaves the non-workday flag false, since that flag depends only on the
@@ -902,7 +902,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             }
             holidayLabel = GetCurrentLabel(effectiveDate, holidays);
 
-            using (IDisposable update = PropertyChangeTracker.StartBatchedUpdate(false)) {
+            using (PropertyChangeTracker.StartBatchedUpdate(false)) {
                 ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_BACKGROUND]).Value = "SOLNOTEC-Medium-Gray";
                 ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_TITLE]).Value = string.Empty;
                 ((SOLNOTECProperty<string>)Properties[PROP_SENSOR_SUBTITLE]).Value = GetCurrentLabel(effectiveDate);
