@@ -361,14 +361,14 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                 }
             }
 
-            bool needsRestart = false;
+            bool eventsChanged = false;
             // Holidays that left the calendar, for example after a new exclusion or a cleared
             // custom slot, have their events unregistered and dropped from both maps.
             foreach (string id in managedEvents.Keys.Where(id => !desiredEvents.ContainsKey(id)).ToList()) {
                 SOLNOTECEvent.Remove(this, id);
                 Events.Remove(id);
                 managedEvents.Remove(id);
-                needsRestart = true;
+                eventsChanged = true;
             }
 
             foreach (KeyValuePair<string, string> desired in desiredEvents) {
@@ -381,13 +381,13 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                 if (staleEvent) {
                     SetEvent(desired.Key, desired.Value, true);
                     managedEvents[desired.Key] = desired.Value;
-                    needsRestart = true;
+                    eventsChanged = true;
                 }
             }
 
             // Recorded so AdvanceCurrentState rebuilds again only when the effective year changes.
             managedEventsYear = firstYear;
-            return needsRestart;
+            return eventsChanged;
         }
 
         /// <summary>
@@ -508,7 +508,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
         private void LoadConfiguration() {
             onConsole?.Invoke($"{SDKNAME}: attempting LoadConfiguration.");
 
-            int oldResetHour;
+            int updatedResetHour;
             HolidayCalendar updatedCalendar = Holidays.find(nd.getString(ND_CALENDAR) ?? string.Empty);
             HashSet<string> updatedExcludedHolidays = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
@@ -525,7 +525,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
 
             // A label not found in resetHourChoices gives -1, which the commit below turns into
             // hour 0.
-            oldResetHour = Array.IndexOf(resetHourChoices, nd.getString(ND_RESET_HOUR) ?? string.Empty);
+            updatedResetHour = Array.IndexOf(resetHourChoices, nd.getString(ND_RESET_HOUR) ?? string.Empty);
 
             List<CustomHoliday> updatedCustomHolidays = new List<CustomHoliday>();
             for (int index = 1; index <= 10; index++) {
@@ -555,7 +555,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                 includeColumbusDay = nd.getBool(ND_INCLUDE_COLUMBUS);
                 observedFixedDates = nd.getBool(ND_OBSERVED_FIXED);
                 excludedHolidays = updatedExcludedHolidays;
-                workdayResetHour = oldResetHour < 0 ? 0 : oldResetHour;
+                workdayResetHour = updatedResetHour < 0 ? 0 : updatedResetHour;
                 configuredWorkdays = updatedWorkdays;
                 customHolidays = updatedCustomHolidays;
             }
