@@ -206,7 +206,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
 
             // The calendar choices come from every known calendar name, and the default is "United
             // States".
-            nd.addList(ND_CALENDAR, "Holiday Calendar", "Calendar Selection", "United States", Holidays.Calendars.Select(calendar => calendar.Name).ToArray(), false);
+            nd.addList(ND_CALENDAR, "Holiday Calendar", "Calendar Selection", Holidays.cDefault, Holidays.Calendars.Select(calendar => calendar.Name).ToArray(), false);
             // Columbus Day is on by default and observed fixed dates are off; both values are
             // passed to the holiday generator for every year.
             nd.addBoolean(ND_INCLUDE_COLUMBUS, "Columbus Day", "Optional Federal Holidays", true, false, false);
@@ -925,7 +925,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             lock (lockState) {
                 DateTime effectiveDate = currentEffectiveDate == DateTime.MinValue ? GetEffectiveDate() : currentEffectiveDate;
                 lines.Add("Current: " + GetCurrentLabel(effectiveDate, GetHolidaysForDate(effectiveDate)));
-                lines.Add("Calendar: " + (selectedCalendar?.Name ?? "United States"));
+                lines.Add("Calendar: " + (selectedCalendar?.Name ?? Holidays.cDefault));
                 lines.Add("Upcoming holidays");
                 foreach (HolidayDay holiday in GetHolidaysForYear(effectiveDate.Year)
                     .Concat(GetHolidaysForYear(effectiveDate.Year + 1))
