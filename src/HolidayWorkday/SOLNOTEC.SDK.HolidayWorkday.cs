@@ -767,7 +767,7 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
                         if (effectiveDate.Month == 1 && effectiveDate.Day == 1) {
                             eventIds.Add(EVT_NEW_HOLIDAY_YEAR);
                         }
-                        eventIds.AddRange(todayHolidays.Where(holiday => !string.IsNullOrEmpty(holiday.Id)).Select(GetHolidayEventId));
+                        eventIds.AddRange(todayHolidays.Where(holiday => !string.IsNullOrEmpty(holiday.Id)).Select(GetHolidayId));
 
                         if (configuredWorkday && !hasHoliday) {
                             eventIds.Add(EVT_HOLIDAY_NONWORK);
@@ -1049,10 +1049,6 @@ namespace SOLNOTEC.SDK.HolidayWorkday {
             // Excluding a name without its apostrophe also matches the apostrophe form, so "New
             // Years Day" drops "New Year's Day".
             return !excludedHolidays.Contains(holiday.Name) && !excludedHolidays.Contains(holiday.Name.Replace("'", string.Empty));
-        }
-
-        private string GetHolidayEventId(HolidayDay holiday) {
-            return GetHolidayId(holiday);
         }
 
         /// <summary>
